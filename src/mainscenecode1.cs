@@ -22,7 +22,15 @@ public partial class mainscenecode1 : MonoBehaviour
     { }
 
     void Awake()
-    { }
+    {
+        xlogin = new myLogin();
+        xxx = new pubvar();
+        guiStyle = new GUIStyle();
+        pubvar.stringOfEmail = PlayerPrefs.GetString("PlayerEmail");
+        tmpTogg = PlayerPrefs.GetInt("SavePwd");
+        if (tmpTogg != 0)
+            pubvar.stringOfPwd = PlayerPrefs.GetString("stringOfPwd");
+    }
 
     void OnGUI()
     {
