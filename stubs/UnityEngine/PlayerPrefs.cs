@@ -29,7 +29,7 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            return prefs.ContainsKey(key) ? int.Parse(prefs[key]) : 0;
+            return prefs.TryGetValue(key, out string value) ? int.Parse(value) : 0;
         }
 
         public static void DeleteKey(string key)
