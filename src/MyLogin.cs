@@ -3,7 +3,7 @@ using System.Collections;
 
 public class myLogin
 {
-    pubvar xxx = new pubvar();
+    pubvar xpubvar = new pubvar();
     string DBreturnStr = string.Empty, DBreturnStr2 = string.Empty, DBreturnGetCertStr = string.Empty, DBreturnInvigilator = string.Empty;
     string deadlinedate = string.Empty, deadlinetime = string.Empty;
     public string inputUserName;

@@ -8,7 +8,7 @@ public partial class mainscenecode1 : MonoBehaviour
     public Texture p2Texture;
     int tmpTogg;
     myLogin xlogin;
-    pubvar xxx;
+    pubvar xpubvar;
     GUIStyle guiStyle;
     GUIStyle guiStyle3;
     GUIStyle guiStyle4;
@@ -24,7 +24,7 @@ public partial class mainscenecode1 : MonoBehaviour
     void Awake()
     {
         xlogin = new myLogin();
-        xxx = new pubvar();
+        xpubvar = new pubvar();
         guiStyle = new GUIStyle();
         pubvar.stringOfEmail = PlayerPrefs.GetString("PlayerEmail");
         tmpTogg = PlayerPrefs.GetInt("SavePwd");
@@ -87,7 +87,7 @@ public partial class mainscenecode1 : MonoBehaviour
 
             pubvar.xmode = 0;
 
-            if (xxx.chkEmail(pubvar.stringOfEmail) || pubvar.stringOfPwd == string.Empty)
+            if (xpubvar.chkEmail(pubvar.stringOfEmail) || pubvar.stringOfPwd == string.Empty)
             {
                 pubvar.myMsg = pubvar.StrTable[6];	//email format invalid				
             }
