@@ -6,7 +6,7 @@ public partial class mainscenecode1 : MonoBehaviour
     public Texture specIcon;
     public GUISkin testGUIskin;
     public Texture p2Texture;
-    int tmpTogg;
+    int savePwd;
     myLogin xlogin;
     pubvar xpubvar;
     GUIStyle guiStyle;
@@ -27,8 +27,8 @@ public partial class mainscenecode1 : MonoBehaviour
         xpubvar = new pubvar();
         guiStyle = new GUIStyle();
         pubvar.stringOfEmail = PlayerPrefs.GetString("PlayerEmail");
-        tmpTogg = PlayerPrefs.GetInt("SavePwd");
-        if (tmpTogg != 0)
+        savePwd = PlayerPrefs.GetInt("SavePwd");
+        if (savePwd != 0)
             pubvar.stringOfPwd = PlayerPrefs.GetString("stringOfPwd");
     }
 
@@ -78,9 +78,9 @@ public partial class mainscenecode1 : MonoBehaviour
         if (GUI.Button(new Rect(pubvar.deltaW + 90, 600, 200, 50), pubvar.StrTable[8], guiStyle3))
         {
             PlayerPrefs.SetString("PlayerEmail", pubvar.stringOfEmail);
-            PlayerPrefs.SetInt("SavePwd", tmpTogg);
+            PlayerPrefs.SetInt("SavePwd", savePwd);
 
-            if (tmpTogg != 0)
+            if (savePwd != 0)
                 PlayerPrefs.SetString("stringOfPwd", pubvar.stringOfPwd);
             else
                 PlayerPrefs.DeleteKey("stringOfPwd");
