@@ -10,8 +10,8 @@ public partial class mainscenecode1 : MonoBehaviour
     myLogin xlogin;
     pubvar xpubvar;
     GUIStyle guiStyle;
-    GUIStyle guiStyle3;
-    GUIStyle guiStyle4;
+    GUIStyle buttonStyle;
+    GUIStyle textFieldStyle;
 
     void OnApplicationQuit()
     {
@@ -51,13 +51,13 @@ public partial class mainscenecode1 : MonoBehaviour
         #region 登入區
         guiStyle.fontSize = 30;
         guiStyle.alignment = TextAnchor.MiddleRight;
-        guiStyle4 = GUI.skin.textField;
-        guiStyle4.fontSize = 30;
-        guiStyle4.alignment = TextAnchor.MiddleLeft;
-        guiStyle4.hover.textColor = pubvar.mycolor6;
+        textFieldStyle = GUI.skin.textField;
+        textFieldStyle.fontSize = 30;
+        textFieldStyle.alignment = TextAnchor.MiddleLeft;
+        textFieldStyle.hover.textColor = pubvar.mycolor6;
 
-        pubvar.stringOfEmail = GUI.TextField(new Rect(pubvar.deltaW + 336, 285, 458, 53), pubvar.stringOfEmail, guiStyle4);
-        pubvar.stringOfPwd = GUI.PasswordField(new Rect(pubvar.deltaW + 336, 372, 458, 53), pubvar.stringOfPwd, '*', 40, guiStyle4);
+        pubvar.stringOfEmail = GUI.TextField(new Rect(pubvar.deltaW + 336, 285, 458, 53), pubvar.stringOfEmail, textFieldStyle);
+        pubvar.stringOfPwd = GUI.PasswordField(new Rect(pubvar.deltaW + 336, 372, 458, 53), pubvar.stringOfPwd, '*', 40, textFieldStyle);
 
         guiStyle.fontSize = 18;
         guiStyle.wordWrap = true;
@@ -71,11 +71,11 @@ public partial class mainscenecode1 : MonoBehaviour
         guiStyle.normal.textColor = pubvar.mycolor6;
         guiStyle.alignment = TextAnchor.MiddleLeft;
 
-        guiStyle3 = GUI.skin.button;
-        guiStyle3.fontSize = 30;
-        guiStyle3.alignment = TextAnchor.MiddleCenter;
+        buttonStyle = GUI.skin.button;
+        buttonStyle.fontSize = 30;
+        buttonStyle.alignment = TextAnchor.MiddleCenter;
 
-        if (GUI.Button(new Rect(pubvar.deltaW + 90, 600, 200, 50), pubvar.StrTable[8], guiStyle3))
+        if (GUI.Button(new Rect(pubvar.deltaW + 90, 600, 200, 50), pubvar.StrTable[8], buttonStyle))
         {
             PlayerPrefs.SetString("PlayerEmail", pubvar.stringOfEmail);
             PlayerPrefs.SetInt("SavePwd", savePwd);
@@ -99,17 +99,17 @@ public partial class mainscenecode1 : MonoBehaviour
             }
         }
 
-        guiStyle3.fontSize = 22;
-        if (GUI.Button(new Rect(pubvar.deltaW + 305, 600, 200, 50), pubvar.StrTable[171], guiStyle3))
+        buttonStyle.fontSize = 22;
+        if (GUI.Button(new Rect(pubvar.deltaW + 305, 600, 200, 50), pubvar.StrTable[171], buttonStyle))
             Application.OpenURL(pubvar.HelpBaseAddr);
 
-        guiStyle3.fontSize = 30;
-        if (GUI.Button(new Rect(pubvar.deltaW + 519, 600, 200, 50), pubvar.StrTable[9], guiStyle3))
+        buttonStyle.fontSize = 30;
+        if (GUI.Button(new Rect(pubvar.deltaW + 519, 600, 200, 50), pubvar.StrTable[9], buttonStyle))
         {
             Application.LoadLevel("CopyrightScene");
         }
 
-        if (GUI.Button(new Rect(pubvar.deltaW + 734, 600, 200, 50), pubvar.StrTable[10], guiStyle3))
+        if (GUI.Button(new Rect(pubvar.deltaW + 734, 600, 200, 50), pubvar.StrTable[10], buttonStyle))
         {
             Application.OpenURL(pubvar.serverBaseAddr);
         }
